@@ -1,5 +1,5 @@
-// The host: it does the engine's part for the scripts in src/. It lays out each scene in code, reads commands from
-// standard input (mouse X Y, click, cancel, wait N, show) and runs the frames.
+// The host: it does the engine's part for src/. It lays out each scene in code, reads commands from standard input
+// and runs the frames.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,10 +9,16 @@ using UnityEngine.SceneManagement;
 
 public class Player
 {
-    static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>
+    public static readonly Dictionary<string, Action> scenes = new()
     {
         ["Start Scene"] = StartScene,
+        ["Beach Scene"] = BeachScene,
+        ["Elastic Scene"] = ElasticScene,
+        ["Polygon Scene"] = PolygonScene,
+        ["Asteroid Scene"] = AsteroidScene,
+        ["End Scene"] = EndScene,
     };
+    int frames;
 
     public static void Main()
     {
@@ -30,6 +36,10 @@ public class Player
 
     public Player(string scene)
     {
+        GameObject asteroid = new GameObject("asteroid");
+        asteroid.AddComponent<Rigidbody2D>();
+        asteroid.AddComponent<Collider2D>();
+        Resources.files["Prefabs/Asteroid"] = asteroid;
         GameObject.scene.Clear();
         Time.realtimeSinceStartup = 0;
         Application.quitting = false;
@@ -63,16 +73,11 @@ public class Player
 
     void Frame()
     {
-        foreach (MonoBehaviour script in Scripts())
-        {
-            Send(script, "FixedUpdate");
-        }
-        foreach (MonoBehaviour script in Scripts())
-        {
-            Send(script, "Update");
-        }
+        Broadcast("FixedUpdate");
+        Physics();
+        Broadcast("Update");
         Input.buttonDown = null;
-        Time.realtimeSinceStartup += 0.02f;
+        Time.realtimeSinceStartup = ++frames * 0.02f;
         if (SceneManager.loading != null)
         {
             Load(SceneManager.loading);
@@ -90,24 +95,53 @@ public class Player
         GameObject.scene.RemoveAll(gameObject => !gameObject.kept);
         Console.WriteLine("scene " + name);
         scenes[name]();
-        foreach (MonoBehaviour script in Scripts())
+        Broadcast("Start");
+    }
+
+    static void Physics()
+    {
+        List<GameObject> bodies = GameObject.scene.FindAll(gameObject => gameObject.activeSelf && gameObject.GetComponent<Rigidbody2D>() != null);
+        foreach (GameObject gameObject in bodies)
         {
-            Send(script, "Start");
+            Rigidbody2D body = gameObject.GetComponent<Rigidbody2D>();
+            body.velocity += (gameObject.GetComponent<ConstantForce2D>()?.force ?? Vector2.zero) * 0.02f;
+            gameObject.transform.position += body.velocity * 0.02f;
+        }
+        bodies.RemoveAll(gameObject => gameObject.GetComponent<Collider2D>() == null);
+        for (int first = 0; first < bodies.Count; first++)
+        {
+            for (int second = first + 1; second < bodies.Count; second++)
+            {
+                Transform one = bodies[first].transform, other = bodies[second].transform;
+                if (Vector2.Distance(one.position, other.position) < (one.localScale.x + other.localScale.x) / 2)
+                {
+                    Send(bodies[first], "OnCollisionEnter2D", new Collision2D { collider = bodies[second].GetComponent<Collider2D>() });
+                }
+            }
         }
     }
 
-    static MonoBehaviour[] Scripts() => GameObject.scene.Where(gameObject => gameObject.activeSelf).SelectMany(gameObject => gameObject.components.OfType<MonoBehaviour>()).ToArray();
-
-    // Calls a script's message method, private or not, as the engine does; an exception is printed and play goes on.
-    static void Send(MonoBehaviour script, string message, params object[] arguments)
+    static void Broadcast(string message)
     {
-        try
+        foreach (GameObject gameObject in GameObject.scene.FindAll(gameObject => gameObject.activeSelf))
         {
-            script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, arguments);
+            Send(gameObject, message);
         }
-        catch (TargetInvocationException exception)
+    }
+
+    // As in the engine, a script's exception is printed and play goes on.
+    static void Send(GameObject gameObject, string message, params object[] arguments)
+    {
+        foreach (MonoBehaviour script in gameObject.components.OfType<MonoBehaviour>())
         {
-            Console.WriteLine(exception.InnerException.Message);
+            try
+            {
+                script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, arguments);
+            }
+            catch (TargetInvocationException exception)
+            {
+                Console.WriteLine(exception.InnerException.Message);
+            }
         }
     }
 
@@ -115,29 +149,58 @@ public class Player
     {
         foreach (GameObject gameObject in GameObject.scene)
         {
-            string shows = "";
-            foreach (Component component in gameObject.components)
+            Console.WriteLine($"{gameObject.name} {(gameObject.activeSelf ? "active" : "inactive")} position {gameObject.transform.position} scale {gameObject.transform.localScale}" + string.Concat(gameObject.components.Select(component => component switch
             {
-                shows += component switch
-                {
-                    SpriteRenderer renderer => $" sprite {renderer.sprite?.name} {renderer.color}",
-                    TMPro.TextMeshProUGUI text => " text " + text.text,
-                    Canvas canvas => canvas.enabled ? " shown" : " hidden",
-                    LineRenderer line => " points " + line.positionCount,
-                    _ => ""
-                };
-            }
-            Console.WriteLine($"{gameObject.name} {(gameObject.activeSelf ? "active" : "inactive")} position {gameObject.transform.position} scale {gameObject.transform.localScale}{shows}");
+                SpriteRenderer renderer => $" sprite {renderer.sprite?.name} {renderer.color}",
+                TMPro.TextMeshProUGUI text => " text " + text.text,
+                Canvas canvas => canvas.enabled ? " shown" : " hidden",
+                LineRenderer line => " points " + line.positionCount,
+                _ => ""
+            })));
         }
     }
 
-    static T Add<T>(string name) where T : Component, new() => new GameObject(name).AddComponent<T>();
-
-    static void StartScene()
+    static T Add<T>(string name, T component) where T : Component
     {
-        startScene start = Add<startScene>("start");
-        start.bubble = new GameObject("bubble");
-        start.music = Add<AudioSource>("music");
-        start.pop = Add<AudioSource>("pop");
+        component.gameObject = new GameObject(name);
+        component.gameObject.components.Add(component);
+        return component;
     }
+
+    static AudioSource Pop() => Add("pop", new AudioSource());
+
+    static Sprite[] Sprites(string name, int count) => Enumerable.Range(0, count).Select(index => new Sprite { name = name + index }).ToArray();
+
+    static void StartScene() => Add("start", new startScene { bubble = new GameObject("bubble"), music = Add("music", new AudioSource()), pop = Pop() });
+
+    static void BeachScene()
+    {
+        Sprite[] stones = Sprites("stone", 4);
+        Add("beach", new beachScene { maxWaveCooldown = 150, smoothTimer = 50, a = 13, b = 2, wave = new GameObject("wave"), stoneSprites = stones, stoneSprite = Add("stone", new SpriteRenderer { sprite = stones[0] }), pop = Pop() });
+    }
+
+    static void ElasticScene()
+    {
+        GameObject ball = new GameObject("ball");
+        ball.AddComponent<SpriteRenderer>();
+        ball.AddComponent<Rigidbody2D>();
+        Add("camera", new elasticScene { ball = ball, ballForce = ball.AddComponent<ConstantForce2D>(), stringGO = new GameObject("string"), counter = Add("counter", new TMPro.TextMeshProUGUI()), endSeconds = 2, yellow = new Color(1, 1, 0), red = new Color(1, 0, 0), a = 2, b = 4, t = 1 / 60f, pop = Pop() }).gameObject.AddComponent<Camera>();
+    }
+
+    static void PolygonScene()
+    {
+        polygonScene polygon = Add("polygon", new polygonScene { sides = 3, radius = 1, extraSteps = 2, camera = Add("camera", new Camera()), pop = Pop() });
+        polygon.polygonRenderer = polygon.gameObject.AddComponent<LineRenderer>();
+        polygon.col = polygon.gameObject.AddComponent<EdgeCollider2D>();
+    }
+
+    static void AsteroidScene()
+    {
+        asteroidScene ship = Add("ship", new asteroidScene { maxAsteroidTimer = 100, maxAsteroidCounter = 5, asteroidVelocity = -5, maxSpeed = 5, endTimer = 50, asteroidSprites = Sprites("ship", 6), camera = Add("camera", new Camera()), pop = Pop() });
+        ship.rb = ship.gameObject.AddComponent<Rigidbody2D>();
+        ship.gameObject.AddComponent<Collider2D>();
+        ship.gameObject.AddComponent<SpriteRenderer>();
+    }
+
+    static void EndScene() => Add("end", new endScene { bubbleCanvas = Add("bubble", new Canvas()), creditsCanvas = Add("credits", new Canvas()), dedicationCanvas = Add("dedication", new Canvas()), Felix = new GameObject("Felix") }).Felix.SetActive(false);
 }

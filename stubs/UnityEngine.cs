@@ -1,5 +1,5 @@
-// A plain stand-in for the Unity engine, which is not rebuilt: the members that the scripts in src/ call, and
-// AddComponent for the host in example/. Nothing is drawn: sprites, canvases and sounds are plain data.
+// A plain stand-in for the Unity engine, which is not rebuilt: the members that src/ calls, and AddComponent for the
+// host. Nothing is drawn: sprites, canvases and sounds are plain data.
 using System;
 using System.Collections.Generic;
 
@@ -15,8 +15,7 @@ public class Object
 
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent)
     {
-        GameObject copy = new GameObject(original.name);
-        copy.transform.position = position;
+        GameObject copy = new GameObject(original.name) { transform = { position = position } };
         foreach (Component component in original.components)
         {
             Component clone = (Component)component.MemberwiseClone();
@@ -29,10 +28,9 @@ public class Object
 
 public class GameObject : Object
 {
-    // Every object of the loaded scenes, in the order they were made.
-    public static List<GameObject> scene = new List<GameObject>();
-    public List<Component> components = new List<Component>();
-    public Transform transform = new Transform();
+    public static List<GameObject> scene = new();
+    public List<Component> components = new();
+    public Transform transform = new();
     public bool activeSelf = true;
     public bool kept;
 
@@ -75,7 +73,7 @@ public class MonoBehaviour : Component
 
 public class Camera : Component
 {
-    // Orthographic, 10 units high on an 800 x 600 pixel screen: 60 pixels a unit, the camera at pixel (400, 300).
+    // 60 pixels a unit; pixel (400, 300) is the camera's position.
     public Vector3 ScreenToWorldPoint(Vector3 position) => new Vector3((position.x - 400) / 60 + transform.position.x, (position.y - 300) / 60 + transform.position.y);
 }
 
@@ -117,13 +115,9 @@ public class SpriteRenderer : Component
 
 public class LineRenderer : Component
 {
-    Vector3[] positions = new Vector3[0];
+    Vector3[] positions = [];
 
-    public int positionCount
-    {
-        get => positions.Length;
-        set => Array.Resize(ref positions, value);
-    }
+    public int positionCount { get => positions.Length; set => Array.Resize(ref positions, value); }
 
     public void SetPosition(int index, Vector3 position) => positions[index] = position;
 
@@ -149,7 +143,7 @@ public struct Quaternion
 
 public record struct Vector2(float x, float y)
 {
-    public static Vector2 zero => new Vector2(0, 0);
+    public static Vector2 zero;
 
     public float magnitude => MathF.Sqrt(x * x + y * y);
 
@@ -166,8 +160,6 @@ public record struct Vector2(float x, float y)
 
 public record struct Vector3(float x, float y, float z = 0)
 {
-    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
     public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
@@ -191,14 +183,14 @@ public static class Mathf
 
 public static class Random
 {
-    static System.Random random = new System.Random();
+    static System.Random random = new();
 
     public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
 }
 
 public static class Resources
 {
-    public static Dictionary<string, Object> files = new Dictionary<string, Object>();
+    public static Dictionary<string, Object> files = new();
 
     public static Object Load(string path) => files[path];
 }
