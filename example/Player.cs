@@ -40,6 +40,7 @@ public class Player
         asteroid.AddComponent<Rigidbody2D>();
         asteroid.AddComponent<Collider2D>();
         Resources.files["Prefabs/Asteroid"] = asteroid;
+        // A new game: the prefab goes out of the scene, as all that was there.
         GameObject.scene.Clear();
         Time.realtimeSinceStartup = 0;
         Application.quitting = false;
