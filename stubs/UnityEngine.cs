@@ -170,7 +170,7 @@ public static class Mathf
     public const float PI = MathF.PI;
 
     // As in the engine, t is clamped to [0, 1].
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
+    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp(t, 0, 1);
 
     public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
 
