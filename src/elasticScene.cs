@@ -41,14 +41,14 @@ public class elasticScene : MonoBehaviour
     {
         if (grabbing == true)
         {
-            ball.gameObject.GetComponent<SpriteRenderer>().color = red;
+            ball.GetComponent<SpriteRenderer>().color = red;
             ballForce.force = Vector2.zero;
             ball.transform.position = new Vector3(Mathf.Clamp(gameObject.GetComponent<Camera>().ScreenToWorldPoint(Input.mousePosition).x, 1, 7), ball.transform.position.y);
         }
 
         else
         {
-            ball.gameObject.GetComponent<SpriteRenderer>().color = yellow;
+            ball.GetComponent<SpriteRenderer>().color = yellow;
             ballForce.force = new Vector2(-ball.transform.position.x, 0);
         }
 
@@ -68,7 +68,7 @@ public class elasticScene : MonoBehaviour
 
         if (zeroTimer > endSeconds * 45)
         {
-            ball.gameObject.GetComponent<Rigidbody2D>().velocity = new Vector2(-ball.transform.position.x, ball.gameObject.GetComponent<Rigidbody2D>().velocity.y);
+            ball.GetComponent<Rigidbody2D>().velocity = new Vector2(-ball.transform.position.x, ball.GetComponent<Rigidbody2D>().velocity.y);
         }
 
         if (zeroTimer > endSeconds * 60)

@@ -40,8 +40,6 @@ public class GameObject : Object
         scene.Add(this);
     }
 
-    public GameObject gameObject => this;
-
     public void SetActive(bool value) => activeSelf = value;
 
     public T GetComponent<T>() where T : Component => components.Find(component => component is T) as T;
