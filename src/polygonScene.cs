@@ -37,7 +37,6 @@ public class polygonScene : MonoBehaviour
     void DrawLooped()
     {
         polygonRenderer.positionCount = sides;
-        float angleStep = (Mathf.PI * 2);
 
         polygonRenderer.SetPosition(0, gameObject.transform.position);
         points = new List<Vector2>();
@@ -46,9 +45,9 @@ public class polygonScene : MonoBehaviour
         {
             if (i > 0)
             {
-                points.Add(polygonRenderer.GetPosition(i)); ;
+                points.Add(polygonRenderer.GetPosition(i));
             }
-            float angle = (((float)i) / (float)sides) * angleStep;
+            float angle = (float)i / sides * Mathf.PI * 2;
             float x = Mathf.Cos(angle) * radius;
             float y = Mathf.Sin(angle) * radius;
 
